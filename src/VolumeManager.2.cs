@@ -1,30 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class VolumeManager : MonoBehaviour
+public partial class VolumeManager : MonoBehaviour
 {
-    public Slider volumeBar;
     public Slider volumeSFX;
-    public bool isVolumeBarActive;
     public AudioSource volumeSource;
     private EnemySounds enemySoundsScript;
-    // Start is called before the first frame update
-    void Start()
-    {
-        // Saved values are restored only when present. Otherwise the sliders keep their scene
-        // values.
-        if (PlayerPrefs.HasKey("MusicVolume"))
-        {
-            volumeBar.value = PlayerPrefs.GetFloat("MusicVolume");
-        }
-        if (PlayerPrefs.HasKey("SFXVolume"))
-        {
-            volumeSFX.value = PlayerPrefs.GetFloat("SFXVolume");
-        }
-        enemySoundsScript = GetComponent<EnemySounds>();
-        volumeSource = GetComponent<AudioSource>();
-    }
-
     // Update is called once per frame
     void Update()
     {
@@ -41,11 +22,6 @@ public class VolumeManager : MonoBehaviour
             volumeSFX.gameObject.SetActive(false);   
         }
         VolumeControl();
-    }
-
-    public void SwitchVolumeBar()
-    {
-        isVolumeBarActive = !isVolumeBarActive;
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine.UI;
 using UnityEngine;
 
-public class VolumeManager : MonoBehaviour
+public partial class VolumeManager : MonoBehaviour
 {
     // Start is called before the first frame update
     public Slider volumeBar;
@@ -11,25 +11,20 @@ public class VolumeManager : MonoBehaviour
         volumeBar.minValue = 0;
         volumeBar.maxValue = 1;
         volumeBar.value = 0.5f;
+        // Saved values are restored only when present. Otherwise the sliders keep their scene
+        // values.
+        if (PlayerPrefs.HasKey("MusicVolume"))
+        {
+            volumeBar.value = PlayerPrefs.GetFloat("MusicVolume");
+        }
+        if (PlayerPrefs.HasKey("SFXVolume"))
+        {
+            volumeSFX.value = PlayerPrefs.GetFloat("SFXVolume");
+        }
         // AudioListener.volume is global, so this sets the level for every sound.
         MusicValumeChange();
-        // The flag drives the bar's visibility every frame, so the next Update shows the bar again
-        // despite the hide below.
-        isVolumeBarActive = true;
-        volumeBar.gameObject.SetActive(false);
-    }
-
-    // Update is called once per frame
-    void Update()
-    {
-        if(isVolumeBarActive == true)
-        {
-            volumeBar.gameObject.SetActive(true);
-        }
-        else
-        {
-            volumeBar.gameObject.SetActive(false);
-        }
+        enemySoundsScript = GetComponent<EnemySounds>();
+        volumeSource = GetComponent<AudioSource>();
     }
 
     public void MusicValumeChange()

@@ -1,0 +1,2 @@
+// The start: the issue "Start" fills it.
+System.Console.WriteLine();
