@@ -66,14 +66,14 @@ public static class Host
         return Screen();
     }
 
-    /// <summary>The scene, the time, the texts and bars shown, the cursor, the player and the spawned objects.</summary>
+    /// <summary>The scene, the time, the texts and bars shown, the cursor, the player, and the spawned objects counted by name (where one stands alone, its position).</summary>
     public static string Screen()
     {
         var player = GameObject.Find("Player");
         var texts = Object.FindObjectsOfType<TextMeshProUGUI>().Select(t => t.text);
         var bars = Object.FindObjectsOfType<Slider>().Where(s => !Spawned(s.transform)).Select(s => FormattableString.Invariant($"{s.gameObject.name} {s.value:0.##}"));
         var spawned = Object.FindObjectsOfType<GameObject>().Where(go => Spawned(go.transform) && go.transform.parent == null)
-            .GroupBy(go => go.name.Replace("(Clone)", "")).Select(g => g.Key + " x" + g.Count());
+            .GroupBy(go => go.name.Replace("(Clone)", "")).Select(g => g.Key + (g.Count() == 1 ? " at " + g.First().transform.position : " x" + g.Count()));
         return string.Join(" | ",
             FormattableString.Invariant($"{SceneManager.GetActiveScene().name} t={Time.time:0.00}"),
             string.Join(", ", texts),
