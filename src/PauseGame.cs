@@ -11,6 +11,8 @@ public class PauseGame : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // The game starts unpaused, also after a pause that left the scene for the menu.
+        Time.timeScale = 1;
         // Found by object name, so renaming the GameManager object breaks this lookup.
         volumeManager = GameObject.Find("GameManager").GetComponent<VolumeManager>();
         textPause.SetActive(false);
