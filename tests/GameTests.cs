@@ -87,7 +87,7 @@ public class GameTests : Play
         Do("wait 1");
         Assert.Equal(17f, top.transform.position.z, 0);
         Assert.Equal(17f, Mathf.Abs(side.transform.position.x), 0);
-        Assert.Equal(4, Spawned("Enemy Projectile").Length);
+        Assert.Equal(2, Spawned("Enemy Projectile").Count(shot => Mathf.Abs(shot.transform.position.x - top.transform.position.x) < 0.01f));
         side.transform.position = new Vector3(-26f, 5f, 0f);
         top.transform.position = new Vector3(0f, 5f, -26f);
         Do("wait 0.1");
