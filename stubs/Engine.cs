@@ -80,7 +80,7 @@ namespace UnityEngine
 
             foreach (var script in Scripts().Where(s => !s.started).ToList())
             {
-                if (!script.started && Running(script))
+                if (Running(script))
                 {
                     script.started = true;
                     Send(script, "Start");
