@@ -22,7 +22,7 @@ public abstract class Play : IDisposable
     {
         foreach (var command in commands)
         {
-            Assert.DoesNotContain("not", Host.Command(command).Split('|')[0]);
+            Assert.Contains(" | ", Host.Command(command));
         }
     }
 
