@@ -41,8 +41,8 @@ namespace UnityEngine
             frame = 0;
             quit = false;
             loading = default;
-            pendingScene = null;
             Time.timeScale = 1f;
+            // Twice, so that no key counts as held in this frame or the last.
             Input.Next(new KeyCode[0]);
             Input.Next(new KeyCode[0]);
             Cursor.visible = true;
@@ -183,7 +183,7 @@ namespace UnityEngine
             coroutine.due = coroutine.routine.Current is WaitForSeconds wait ? time + wait.seconds : 0;
         }
 
-        internal static IEnumerable<GameObject> Live() => scene.Where(go => !go.destroyed && go.activeInHierarchy).ToList();
+        internal static IEnumerable<GameObject> Live() => scene.Where(go => !go.destroyed && go.activeInHierarchy);
 
         static IEnumerable<MonoBehaviour> Scripts() => scene.SelectMany(go => go.components.OfType<MonoBehaviour>());
 
