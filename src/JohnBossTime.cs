@@ -185,8 +185,9 @@ public class JohnBossTime : MonoBehaviour
             if (inSafe == true && bossHPBar.value != 0)
             {
                 captureTargerBar.value = 0;
-                RestartStage1();
+                // HP drops first, so the spawn loop sees 0 and no wave follows the killing capture.
                 bossHPBar.value -= 50f;
+                RestartStage1();
                 if (bossHPBar.value == 0)
                 {
                     BossKilled();

@@ -195,7 +195,10 @@ public class GameTests : Play
         Assert.Equal("Score: 50", Text("Score"));
         Do("wait 1.6");
         Assert.NotEmpty(Spawned("Boss Unit"));
+        WaitForCapture();
+        Do("wait 1.6");
         Capture();
+        Assert.Empty(Spawned("Boss Unit"));
         Assert.Null(Bar("Boss HP"));
         Assert.Null(GameObject.Find("Boss"));
         Assert.Equal("Score: 600", Text("Score"));
