@@ -81,12 +81,15 @@ public class OverheatManager : MonoBehaviour
     {
         while(true)
         {
-            // Normal cooling waits while overheated, so only one coroutine drains the bar at a
-            // time.
+            // Normal cooling waits while overheated, and skips a step whose wait the lock began
+            // in, so only one coroutine drains the bar at a time.
             if(overheated == false && overheatBar.value != 0)
             {
                 yield return new WaitForSeconds(0.7f);
-                overheatBar.value = overheatBar.value -1;
+                if(overheated == false)
+                {
+                    overheatBar.value = overheatBar.value -1;
+                }
             }
             else
             {

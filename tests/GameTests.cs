@@ -62,7 +62,9 @@ public class GameTests : Play
         Assert.True(overheat.overheated);
         Assert.True(GameObject.Find("Overheat Effect").GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(12, Spawned("Player Projectile").Length + 2);
-        Do("wait 2");
+        Do("wait 0.5");
+        Assert.Equal(10f, Bar("Overheat"));
+        Do("wait 1.5");
         float heat = Bar("Overheat").Value;
         Do("wait 1");
         Assert.Equal(heat - 1f, Bar("Overheat"));
