@@ -95,9 +95,8 @@ public class JohnBossTime : MonoBehaviour
                 yield break;
             }
 
-            // The upper bound is exclusive. With unitsPerSpawn at 1 this returns 1; with N it
-            // gives 1 to N-1 units.
-            int unitsToSpawn = Random.Range(1, unitsPerSpawn);
+            // The upper bound is exclusive, so a wave rolls 1 to unitsPerSpawn units.
+            int unitsToSpawn = Random.Range(1, unitsPerSpawn + 1);
 
             for (int i = 0; i < unitsToSpawn; i++)
             {

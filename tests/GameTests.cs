@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -179,6 +180,7 @@ public class GameTests : Play
     public void TheBossStopsTheWavesSendsUnitsAcrossAndTwoCapturesKillIt()
     {
         KeepSafe();
+        GameObject.Find("GameManager").GetComponent<JohnBossTime>().unitsPerSpawn = 2;
         Do("wait 14.8");
         Assert.Null(Bar("Boss HP"));
         Do("wait 0.3");
@@ -191,13 +193,14 @@ public class GameTests : Play
         Do("wait 0.2");
         Assert.Equal(x - 13 * 25f / 60f, unit.position.x, 1);
 
-        Capture();
+        int wave = Capture();
         Assert.Equal(50f, Bar("Boss HP"));
         Assert.Null(Bar("Capture"));
         Assert.Equal("Score: 50", Text("Score"));
         Do("wait 1.6");
         Assert.NotEmpty(Spawned("Boss Unit"));
-        WaitForCapture();
+        wave = Math.Max(wave, WaitForCapture());
+        Assert.Equal(2, wave);
         Do("wait 1.6");
         Capture();
         Assert.Empty(Spawned("Boss Unit"));
@@ -222,21 +225,28 @@ public class GameTests : Play
         Assert.Equal("You died", Text("Died"));
     }
 
-    /// <summary>Stage 1 runs its 20 waves; then the capture bar shows.</summary>
-    static void WaitForCapture()
+    /// <summary>
+    /// Stage 1 runs its 20 waves; then the capture bar shows. Returns the most boss units seen
+    /// past x 10, where only the newest wave stands, since waves come at least 0.5 s apart.
+    /// </summary>
+    static int WaitForCapture()
     {
-        for (int i = 0; i < 80 && Bar("Capture") == null; i++)
+        int wave = 0;
+        for (int i = 0; i < 200 && Bar("Capture") == null; i++)
         {
-            Do("wait 0.5");
+            Do("wait 0.2");
+            wave = Math.Max(wave, Spawned("Boss Unit").Count(u => u.transform.position.x > 10f));
         }
         Assert.NotNull(Bar("Capture"));
+        return wave;
     }
 
-    static void Capture()
+    static int Capture()
     {
-        WaitForCapture();
+        int wave = WaitForCapture();
         Spawned("Safe Collectible").Single().transform.position = Player.position;
         Do("wait 0");
+        return wave;
     }
 
     [Fact]
