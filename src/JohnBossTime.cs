@@ -67,9 +67,9 @@ public class JohnBossTime : MonoBehaviour
         {
             bossHPBar.gameObject.SetActive(true);
         }
-        // Time.time counts from application start, not from scene load. After a scene reload the
-        // 15 s delay may already have passed, and the fight then starts on the first frame.
-        if (!bossFightStarted && Time.time >= bossStartDelay)
+        // Counted from the scene's load, so a game started from the menu or reloaded after a
+        // death waits the full delay again.
+        if (!bossFightStarted && Time.timeSinceLevelLoad >= bossStartDelay)
         {
             StartBossFight();
             bossFightStarted = true;

@@ -23,6 +23,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(Object obj, double time)> doomed = new List<(Object, double)>();
         internal static double time;
+        internal static double loadTime;
         internal static (AsyncOperation operation, string name) loading;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
@@ -166,6 +167,7 @@ namespace UnityEngine
             doomed.Clear();
             contacts.Clear();
             sceneName = name;
+            loadTime = time;
             if (name != "")
             {
                 scenes[name]();
@@ -234,6 +236,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float time => (float)Engine.time;
+        public static float timeSinceLevelLoad => (float)(Engine.time - Engine.loadTime);
         public static float deltaTime { get; internal set; }
     }
 

@@ -223,6 +223,9 @@ public class GameTests : Play
         Do("wait 1.1");
         Assert.Null(GameObject.Find("Player"));
         Assert.Equal("You died", Text("Died"));
+        Do("wait 5");
+        Assert.NotNull(GameObject.Find("Player"));
+        Assert.Null(Bar("Boss HP"));
     }
 
     /// <summary>
