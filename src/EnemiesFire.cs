@@ -19,7 +19,6 @@ public class EnemiesFire : MonoBehaviour
 
     void LaunchEnemiesProjectile()
     {
-        Vector3 objectPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-        Instantiate(projectile, objectPosition, transform.rotation);
+        Instantiate(projectile, transform.position, transform.rotation);
     }
 }

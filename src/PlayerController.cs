@@ -37,7 +37,6 @@ public class PlayerController : MonoBehaviour
         // the wrap between 0 and 360 degrees.
         float currentAngle = Mathf.LerpAngle(transform.rotation.eulerAngles.z, targetAngle, Time.deltaTime * 5f);
 
-        Quaternion targetRotation = Quaternion.Euler(0f, 0f, -horizontalInput * tiltAngle);
         transform.rotation = Quaternion.Euler(0f, 0f, currentAngle);
 
         Vector3 currentPosition = transform.position;
@@ -53,12 +52,10 @@ public class PlayerController : MonoBehaviour
 
     void ProjectileLaunch()
     {
-        Vector3 objectPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-
         // GetKeyDown allows one shot per press, and no shot while overheated.
         if (Input.GetKeyDown(KeyCode.Space) && !overheat.overheated)
         {
-            Instantiate(projectile, objectPosition, transform.rotation);
+            Instantiate(projectile, transform.position, transform.rotation);
 
             particleCall.ParticleStartFire("Fire");
             overheat.OverheatPlus(1);
