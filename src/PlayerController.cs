@@ -66,10 +66,10 @@ public class PlayerController : MonoBehaviour
 
     private void CloserCoords()
     {
-        Vector3 clampedPoisition = transform.position;
+        Vector3 clampedPosition = transform.position;
         // Keeps the ship within ±distanceX and ±distanceZ.
-        clampedPoisition.x = Mathf.Clamp(clampedPoisition.x, -distanceX, distanceX);
-        clampedPoisition.z = Mathf.Clamp(clampedPoisition.z, -distanceZ, distanceZ);
-        transform.position = clampedPoisition;
+        clampedPosition.x = Mathf.Clamp(clampedPosition.x, -distanceX, distanceX);
+        clampedPosition.z = Mathf.Clamp(clampedPosition.z, -distanceZ, distanceZ);
+        transform.position = clampedPosition;
     }
 }
