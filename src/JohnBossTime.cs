@@ -215,7 +215,7 @@ public class JohnBossTime : MonoBehaviour
 
         // The int overloads give x from -12 to 11 and z from -10 to 9.
         Vector3 spawnPositionForSafe = new Vector3(Random.Range(-12, 12), 5f, Random.Range(-10, 10));
-        GameObject safe = Instantiate(safeCollectible, spawnPositionForSafe, safeCollectible.transform.rotation);
+        Instantiate(safeCollectible, spawnPositionForSafe, safeCollectible.transform.rotation);
 
     }
     /// <summary>
