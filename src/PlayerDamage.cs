@@ -21,7 +21,7 @@ public class PlayerDamage : MonoBehaviour
         explosionPrefab = Resources.Load<GameObject>("SmokeHit");
 
         hpBar.maxValue = maxHP;
-        hpBar.value = 100;
+        hpBar.value = maxHP;
         uDied.SetActive(false);
     }
 
