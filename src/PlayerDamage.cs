@@ -44,8 +44,7 @@ public class PlayerDamage : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // The non-short-circuit | evaluates both tag checks; the result is the same as with ||.
-        if (other.CompareTag("Enemy") | other.CompareTag("ProjectileEnemy"))
+        if (other.CompareTag("Enemy") || other.CompareTag("ProjectileEnemy"))
         {
             Destroy(other.gameObject);
             PlayExplosion();
