@@ -18,9 +18,9 @@ public class ParticleCall : MonoBehaviour
     /// <summary>
     /// Plays the muzzle effect only for "Fire"; any other string does nothing.
     /// </summary>
-    public void ParticleStartFire(string index)
+    public void ParticleStartFire(string effectName)
     {
-        if (index == "Fire")
+        if (effectName == "Fire")
         {
             particleFire.Play();
         }
